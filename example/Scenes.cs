@@ -22,6 +22,7 @@ public static class Scenes
         Engine.scenes[name] = () =>
         {
             System.Console.WriteLine("Scene: " + name);
+            labels.Clear();
             build();
         };
     }
@@ -85,7 +86,7 @@ public static class Scenes
     // what the active texts show, and where the sun is
     public static string Screen()
     {
-        string texts = string.Join(" | ", labels.Where(label => label && label.gameObject.activeSelf).Select(label => label.text));
+        string texts = string.Join(" | ", labels.Where(label => label.gameObject.activeSelf).Select(label => label.text));
         return GameScript.gameScript ? texts + " | sun " + GameScript.gameScript.sun.transform.position : texts;
     }
 }
