@@ -268,13 +268,13 @@ public class BattleScript : MonoBehaviour
 
     private void BuffEnemy()
     {
-        enemyStats.HP += Random.Range(GameScript.gameScript.difficultyVariables.Item1, (GameScript.gameScript.difficultyVariables.Item1 + 3));
+        enemyStats.HP += Random.Range(GameScript.gameScript.difficultyVariables.healthBonus, (GameScript.gameScript.difficultyVariables.healthBonus + 3));
         enemyStats.ATK += Mathf.Min(playerStats.HP / 3, Random.Range(
-            GameScript.gameScript.difficultyVariables.Item2, (GameScript.gameScript.difficultyVariables.Item2 + 2)));
+            GameScript.gameScript.difficultyVariables.attackBonus, (GameScript.gameScript.difficultyVariables.attackBonus + 2)));
 
-        enemyStats.DEF += Mathf.Min(playerStats.ATK - 8, Random.Range(GameScript.gameScript.difficultyVariables.Item3, (GameScript.gameScript.difficultyVariables.Item3 + 4)));
+        enemyStats.DEF += Mathf.Min(playerStats.ATK - 8, Random.Range(GameScript.gameScript.difficultyVariables.defenseBonus, (GameScript.gameScript.difficultyVariables.defenseBonus + 4)));
 
-        float newEnemyATKdelay = enemyStats.eAttackDelay - GameScript.gameScript.difficultyVariables.Item4;
+        float newEnemyATKdelay = enemyStats.eAttackDelay - GameScript.gameScript.difficultyVariables.delayBonus;
 
         // check if new attack delay is greater than minAttackDelay
         if (newEnemyATKdelay >= enemyStats.minAttackDelay)
@@ -282,7 +282,7 @@ public class BattleScript : MonoBehaviour
             enemyStats.eAttackDelay = newEnemyATKdelay;
         }
 
-        float newTimePenalty = enemyStats.timePenalty + GameScript.gameScript.difficultyVariables.Item5;
+        float newTimePenalty = enemyStats.timePenalty + GameScript.gameScript.difficultyVariables.timePenaltyBonus;
 
         // check if time bonus beats enemyStat by atleast a little
         if (Mathf.Abs(playerStats.timeBonus - newTimePenalty) <= 6.0f)
