@@ -48,7 +48,7 @@ public class GameTests
         Assert.StartsWith("HP: 20 | ATK: 5 | DEF: 2 | HP: " + enemy.HP + " | ATK: " + enemy.ATK + " | DEF: 1 | TIME: ", Scenes.Screen());
         Assert.NotEqual(game.playeMOVEtext.gameObject.activeSelf, game.enemyMOVEtext.gameObject.activeSelf);
         Assert.False(game.playerEVASIONtext.gameObject.activeSelf);
-        Assert.Equal(9, battle.battlestLeft);
+        Assert.Equal(9, battle.battlesLeft);
     }
 
     [Fact]
@@ -123,14 +123,14 @@ public class GameTests
         Assert.InRange(enemy.HP - enemyHP, 2, 4);
         Assert.InRange(enemy.ATK - enemyATK, 1, 2);
         Assert.Equal(8, battle.currentPlayerHP);
-        Assert.Equal(8, battle.battlestLeft);
+        Assert.Equal(8, battle.battlesLeft);
         Assert.Equal("HP: " + enemy.HP, game.enemyHPtext.text);
     }
 
     [Fact]
     public void WinningTheLastBattleLoadsWinScene()
     {
-        battle.battlestLeft = 0;
+        battle.battlesLeft = 0;
         KillEnemy();
         Scenes.Frame("");
         Assert.Equal("WinScene", Engine.scene);

@@ -23,7 +23,7 @@ public class BattleScript : MonoBehaviour
     public bool inBattle;
 
     public float currentNextBattleDelay;
-    public int battlestLeft;
+    public int battlesLeft;
 
     public float playerEvasionFrame = 0.5f;
     private bool playerHadEvaded = false;
@@ -51,7 +51,7 @@ public class BattleScript : MonoBehaviour
         // player stats
         currentPlayerHP = playerStats.HP;
 
-        battlestLeft = GameScript.gameScript.numOfBattles;
+        battlesLeft = GameScript.gameScript.numOfBattles;
 
         GameScript.gameScript.UpdateMoveText();
 
@@ -59,7 +59,7 @@ public class BattleScript : MonoBehaviour
 
     }
 
-    private bool initiliazation = true;
+    private bool initialization = true;
     // Update is called once per frame
     void Update()
     {
@@ -78,7 +78,7 @@ public class BattleScript : MonoBehaviour
 
         if (!inBattle)
         {
-            if (battlestLeft != 0)
+            if (battlesLeft != 0)
             {
                 NextOpponent();
             }
@@ -218,7 +218,7 @@ public class BattleScript : MonoBehaviour
 
     private void StartBattle()
     {
-        battlestLeft--;
+        battlesLeft--;
         // heal player
         int playerHPHealTotal = currentPlayerHP + healBetweenRoundsAmount;
         if (playerHPHealTotal > playerStats.HP)
@@ -248,7 +248,7 @@ public class BattleScript : MonoBehaviour
 
         // only it first initialization
         GameScript.gameScript.InitializeBattleText();
-        if (!initiliazation)
+        if (!initialization)
         {
             GameScript.gameScript.UpdateMoveText();
         }
@@ -256,7 +256,7 @@ public class BattleScript : MonoBehaviour
         {
             GameScript.gameScript.enemyMOVEtext.gameObject.SetActive(!battleScript.playerMove);
             GameScript.gameScript.playeMOVEtext.gameObject.SetActive(battleScript.playerMove);
-            initiliazation = false;
+            initialization = false;
         }
 
 
@@ -294,11 +294,11 @@ public class BattleScript : MonoBehaviour
     private void BuffPlayer()
     {
         int healBonus = Random.Range(1, 3);
-        int attackbonus = Random.Range(2, 4);
+        int attackBonus = Random.Range(2, 4);
         int defenseBonus = Random.Range(0, 3);
 
         playerStats.HP += healBonus;
-        playerStats.ATK += attackbonus;
+        playerStats.ATK += attackBonus;
         playerStats.DEF += defenseBonus;
     }
     private void NextOpponent()
