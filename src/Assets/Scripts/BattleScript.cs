@@ -231,7 +231,7 @@ public class BattleScript : MonoBehaviour
         }
 
         // randomize who goes first
-        playerMove = Random.Range(0f, 1f) > 0.5f ? true : false;
+        playerMove = Random.Range(0f, 1f) > 0.5f;
 
         // enemy HP
         currentEnemyHP = enemyStats.HP;
